@@ -1,0 +1,75 @@
+using GAF.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Cutscene: plays the suit animation, then loops the laugh; once the laugh has played twice, a tap
+/// returns to the main menu.
+/// </summary>
+public class Unwear : MonoBehaviour
+{
+
+    private int _animState;
+    private IManager _iManager;
+    public AudioClip _clip1;
+    public AudioClip _clip2;
+    private AudioSource _audio;
+    private GAFMovieClip _clip;
+    private int _tap;
+
+    // Use this for initialization
+    void Start()
+    {
+        _iManager = GameObject.FindWithTag("MainCamera").GetComponent<IManager>();
+        _audio = GetComponent<AudioSource>();
+        _clip = gameObject.GetComponent<GAFMovieClip>();
+        // The opening clip plays once; after state 0, _clip2 refills whenever the source goes
+        // quiet.
+        _audio.PlayOneShot(_clip1);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        _audio.volume = _iManager._volMusic;
+        if (_animState == 0)
+        {
+            _clip.setSequence("Unwear_Suit", true);
+            // Calling setSequence each frame keeps the sequence in place until its last frame is
+            // reached.
+            if (_clip.currentFrameNumber == _clip.currentSequence.endFrame)
+            {
+                _clip.setSequence("Laugh_loop", true);
+                _animState = 1;
+            }
+        }
+        if(_animState > 0)
+        {
+            if (!_audio.isPlaying)
+                _audio.PlayOneShot(_clip2);
+            if (_clip.currentSequence.name == "Laugh_loop")
+            {
+                if (_clip.currentFrameNumber ==  _clip.currentSequence.startFrame)
+                {
+
+                }
+                if (_clip.currentFrameNumber == _clip.currentSequence.endFrame)
+                {
+                   
+                    _clip.setSequence("Laugh_loop", true);
+                     // _animState counts finished laugh loops: 1 after the suit, 3 after two
+                     // laughs, which unlocks the tap at 245.
+                     _animState++;
+                }
+            }
+        }
+        if (_animState > 2)
+        {
+            if (Input.GetMouseButtonDown(0))
+            {
+                SceneManager.LoadScene("MainMenu");
+            }
+        }
+        
+    }
+}
