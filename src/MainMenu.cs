@@ -22,6 +22,6 @@ public class MainMenu : MonoBehaviour
 
     public void StartMale()
     {
-
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Loader");
     }
 }

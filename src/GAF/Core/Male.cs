@@ -88,6 +88,7 @@ namespace GAF.Core
                         if (tmr01 > 0.5f)
                         {
                             tmr01 = 0;
+                            turnTruck++;
                         }
                         truck.transform.Translate(speedTruck * vectTruck * Time.deltaTime, 0, 0);
                         if (_movieTruck.currentFrameNumber == _movieTruck.currentSequence.endFrame && _movieTruck.currentSequence.name == "Collect_Ride")
@@ -106,8 +107,6 @@ namespace GAF.Core
                             truck.transform.localScale = new Vector3(0.007f, 0.007f, 0.007f);
                             vectTruck = -1;
                         }
-                        // turnTruck is never incremented in the code shown, so this exit waits on
-                        // 48 being reached.
                         if(turnTruck == 48)
                         {
                             _movieTruck.setSequence("Jump_in", true);
