@@ -235,11 +235,7 @@ namespace UnityEngine
             }
             foreach (Routine r in routines.ToArray())
             {
-                if (!IsLive(r.owner, false))
-                {
-                    routines.Remove(r);
-                }
-                else if (r.frame != _frame && time >= r.resumeAt && !r.Step())
+                if (!IsLive(r.owner, false) || r.frame != _frame && time >= r.resumeAt && !r.Step())
                 {
                     routines.Remove(r);
                 }
