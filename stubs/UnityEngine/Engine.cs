@@ -225,7 +225,7 @@ namespace UnityEngine
                 }
             }
             Physics();
-            Pointer(press);
+            Pointer();
             foreach (MonoBehaviour b in Behaviours())
             {
                 if (b.started && IsLive(b))
@@ -362,7 +362,7 @@ namespace UnityEngine
             _touching = touching;
         }
 
-        private static void Pointer(bool press)
+        private static void Pointer()
         {
             GameObject main = GameObject.FindWithTag("MainCamera");
             Camera camera = main == null ? null : main.GetComponent<Camera>();
@@ -380,7 +380,7 @@ namespace UnityEngine
             _hovered = over;
             if (over != null)
             {
-                if (press)
+                if (Input.pressed)
                 {
                     Send(over, "OnMouseDown");
                 }
