@@ -20,6 +20,7 @@ public class AdsSWar : MonoBehaviour
 
     public void ExitAds()
     {
+        StopCoroutine("ShowAds");
         _ads.SetActive(false);
     }
 

@@ -85,7 +85,10 @@ public class Objects : MonoBehaviour
         {
             if (_stateAnim == 1) // stand idle animation
             {
-                _movieClip.setSequence(_anim1, true);
+                if (_movieClip.currentSequence.name != _anim1)
+                {
+                    _movieClip.setSequence(_anim1, true);
+                }
                 if (_movieClip.currentSequence.name == _anim1 && _movieClip.currentFrameNumber == _movieClip.currentSequence.endFrame)
                 {
                     _movieClip.setSequence(_anim2, true);

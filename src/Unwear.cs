@@ -34,9 +34,10 @@ public class Unwear : MonoBehaviour
         _audio.volume = _iManager._volMusic;
         if (_animState == 0)
         {
-            _clip.setSequence("Unwear_Suit", true);
-            // Calling setSequence each frame keeps the sequence in place until its last frame is
-            // reached.
+            // setSequence goes back to the first frame, so the suit is set only once and then
+            // plays on to its last frame.
+            if (_clip.currentSequence.name != "Unwear_Suit")
+                _clip.setSequence("Unwear_Suit", true);
             if (_clip.currentFrameNumber == _clip.currentSequence.endFrame)
             {
                 _clip.setSequence("Laugh_loop", true);

@@ -189,8 +189,8 @@ public class GameTests
     }
 
     [Theory]
-    [InlineData(true, new[] { "idle" }, 18)]
-    [InlineData(false, new[] { "idle", "shake", "end", "idle" }, 36)]
+    [InlineData(true, new[] { "idle" }, 17)]
+    [InlineData(false, new[] { "idle", "shake", "end", "idle" }, 35)]
     public void TappingAPropPlaysItsAnimationSoundEffectsAndBonus(bool single, string[] sequences, int frames)
     {
         GameObject hand = Make("hand_helper", "Untagged", 0f, 0f);
@@ -349,7 +349,7 @@ public class GameTests
         GameObject high = Make("bill", "Kupyra", 0f, 2f);
         high.AddComponent<Bill>();
 
-        while (clip.currentSequence.name != "Collect_Ride")
+        for (int i = 0; i < 100 && clip.currentSequence.name != "Collect_Ride"; i++)
         {
             Engine.Frame(Step);
         }

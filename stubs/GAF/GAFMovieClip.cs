@@ -41,12 +41,9 @@ namespace GAF.Core
             }
         }
 
+        /// <summary>Goes to the sequence's first frame, even when it is the current one.</summary>
         public void setSequence(string name, bool play)
         {
-            if (currentSequence != null && currentSequence.name == name)
-            {
-                return;
-            }
             currentSequence = sequences.Find(s => s.name == name);
             if (currentSequence == null)
             {

@@ -139,11 +139,16 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            Engine.Routine routine = new Engine.Routine { owner = this, steps = (IEnumerator)Engine.Call(this, methodName) };
+            Engine.Routine routine = new Engine.Routine { owner = this, name = methodName, steps = (IEnumerator)Engine.Call(this, methodName) };
             if (routine.Step())
             {
                 Engine.routines.Add(routine);
             }
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            Engine.routines.RemoveAll(r => r.owner == this && r.name == methodName);
         }
     }
 
@@ -167,6 +172,7 @@ namespace UnityEngine
         internal class Routine
         {
             public MonoBehaviour owner;
+            public string name;
             public IEnumerator steps;
             public float resumeAt;
             public int frame;

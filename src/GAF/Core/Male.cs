@@ -71,9 +71,12 @@ namespace GAF.Core
                 {
                     if (stateAnim == 0)
                     {
-                        _movieTruck.setSequence("Jump_out", true);
-                        // setSequence is called every frame while in state 0, so the end-frame
-                        // test is what moves the state machine on.
+                        // setSequence goes back to the first frame, so Jump_out is set only once;
+                        // the end-frame test then moves the state machine on.
+                        if (_movieTruck.currentSequence.name != "Jump_out")
+                        {
+                            _movieTruck.setSequence("Jump_out", true);
+                        }
                         if (_movieTruck.currentFrameNumber == _movieTruck.currentSequence.endFrame)
                         {
                             truck.transform.position = new Vector3(5.4f, -2.2f, 0);

@@ -62,7 +62,10 @@ namespace GAF.Core
             {
                 if (orient == 1) { transform.localScale = new Vector3(scale1, scale1, 1f); }
                 if (orient == -1) { transform.localScale = new Vector3(-1f * scale1, scale1, 1f); }
-                _movieClip.setSequence("Jump_out", true);
+                if (_movieClip.currentSequence.name != "Jump_out")
+                {
+                    _movieClip.setSequence("Jump_out", true);
+                }
                 if (_movieClip.currentFrameNumber == _movieClip.currentSequence.endFrame && _movieClip.currentSequence.name == "Jump_out")
                 {
                     if (orient == 1)
