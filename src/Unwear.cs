@@ -14,7 +14,7 @@ public class Unwear : MonoBehaviour
     public AudioClip _clip1;
     public AudioClip _clip2;
     private AudioSource _audio;
-    private GAFMovieClip _clip;
+    private GAFMovieClip _movieClip;
     private int _tap;
 
     // Use this for initialization
@@ -22,7 +22,7 @@ public class Unwear : MonoBehaviour
     {
         _iManager = GameObject.FindWithTag("MainCamera").GetComponent<IManager>();
         _audio = GetComponent<AudioSource>();
-        _clip = gameObject.GetComponent<GAFMovieClip>();
+        _movieClip = gameObject.GetComponent<GAFMovieClip>();
         // The opening clip plays once; after state 0, _clip2 refills whenever the source goes
         // quiet.
         _audio.PlayOneShot(_clip1);
@@ -36,11 +36,11 @@ public class Unwear : MonoBehaviour
         {
             // setSequence goes back to the first frame, so the suit is set only once and then
             // plays on to its last frame.
-            if (_clip.currentSequence.name != "Unwear_Suit")
-                _clip.setSequence("Unwear_Suit", true);
-            if (_clip.currentFrameNumber == _clip.currentSequence.endFrame)
+            if (_movieClip.currentSequence.name != "Unwear_Suit")
+                _movieClip.setSequence("Unwear_Suit", true);
+            if (_movieClip.currentFrameNumber == _movieClip.currentSequence.endFrame)
             {
-                _clip.setSequence("Laugh_loop", true);
+                _movieClip.setSequence("Laugh_loop", true);
                 _animState = 1;
             }
         }
@@ -48,16 +48,16 @@ public class Unwear : MonoBehaviour
         {
             if (!_audio.isPlaying)
                 _audio.PlayOneShot(_clip2);
-            if (_clip.currentSequence.name == "Laugh_loop")
+            if (_movieClip.currentSequence.name == "Laugh_loop")
             {
-                if (_clip.currentFrameNumber ==  _clip.currentSequence.startFrame)
+                if (_movieClip.currentFrameNumber ==  _movieClip.currentSequence.startFrame)
                 {
 
                 }
-                if (_clip.currentFrameNumber == _clip.currentSequence.endFrame)
+                if (_movieClip.currentFrameNumber == _movieClip.currentSequence.endFrame)
                 {
                    
-                    _clip.setSequence("Laugh_loop", true);
+                    _movieClip.setSequence("Laugh_loop", true);
                      // _animState counts finished laugh loops: 1 after the suit, 3 after two
                      // laughs, which unlocks the tap at 245.
                      _animState++;
