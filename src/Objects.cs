@@ -60,8 +60,8 @@ public class Objects : MonoBehaviour
             {
                 if (_movieClip.currentFrameNumber == _movieClip.currentSequence.endFrame)
                 {
-                    // The order matters: after the increment, 603 can stop the clip on the same
-                    // frame once LoopRepeat is reached.
+                    // The order matters: after the increment, the check below can stop the clip on the
+                    // same frame once LoopRepeat is reached.
                     if (loopAnim < LoopRepeat)
                     {
                         loopAnim++;

@@ -59,7 +59,7 @@ public class Unwear : MonoBehaviour
                    
                     _movieClip.setSequence("Laugh_loop", true);
                      // _animState counts finished laugh loops: 1 after the suit, 3 after two
-                     // laughs, which unlocks the tap at 245.
+                     // laughs, which unlocks the tap below.
                      _animState++;
                 }
             }
