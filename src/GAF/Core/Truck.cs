@@ -159,8 +159,8 @@ namespace GAF.Core
                     vectTruck = 1;
                     stateAnim = 2;
                     _movieClip.setSequence("Jump_in", true);
-                    if (orient == 1) { transform.localScale = new Vector3(0.009f, 0.009f, 0.009f); }
-                    if (orient == -1) { transform.localScale = new Vector3(-0.009f, 0.009f, 0.009f); }
+                    if (orient == 1) { transform.localScale = new Vector3(scale1, scale1, scale1); }
+                    if (orient == -1) { transform.localScale = new Vector3(-1f * scale1, scale1, scale1); }
                     if (line == 0) { transform.position = new Vector3(2.4f, -2.0f, transform.position.z); }
                     if (line == 6) { transform.position = new Vector3(-2.4f, -2.0f, transform.position.z); }
                 }
