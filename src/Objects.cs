@@ -31,7 +31,7 @@ public class Objects : MonoBehaviour
         _movieClip = GetComponent<GAFMovieClip>();
         _movieClip.stop();
         icoBonus.SetActive(false);
-        _camera = GameObject.FindGameObjectWithTag("MainCamera").gameObject.GetComponent<Camera>();
+        _camera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         _iManager = GameObject.FindWithTag("MainCamera").GetComponent<IManager>();
         // Starting the timer at onTimer makes the bonus available right away on the first frame.
         _timer01 = onTimer;
@@ -130,7 +130,7 @@ public class Objects : MonoBehaviour
         if (_stateAnim == 0 && modeBonus)
         {
             GameObject flashObject = Resources.Load("Effect_money") as GameObject;
-            GameObject goFlash = Instantiate(flashObject) as GameObject; // создаем экзампляр префаба
+            GameObject goFlash = Instantiate(flashObject); // создаем экзампляр префаба
             goFlash.transform.position = this.transform.position;
             goFlash.transform.position += Vector3.up * 1.2f;
             Destroy(goFlash, 2f);
@@ -159,7 +159,7 @@ public class Objects : MonoBehaviour
                 {
                     _iManager.score += 500;
                 }
-                GameObject goFlash2 = Instantiate(flashObject2) as GameObject; // создаем экзампляр префаба
+                GameObject goFlash2 = Instantiate(flashObject2); // создаем экзампляр префаба
                 goFlash2.transform.position = this.transform.position;
                 goFlash2.transform.position += Vector3.up * 1.2f;
                 Destroy(goFlash2, 2f);
@@ -178,7 +178,7 @@ public class Objects : MonoBehaviour
                 {
                     _iManager.score += 1000;
                 }
-                GameObject goFlash2 = Instantiate(flashObject2) as GameObject; // создаем экзампляр префаба
+                GameObject goFlash2 = Instantiate(flashObject2); // создаем экзампляр префаба
                 goFlash2.transform.position = this.transform.position;
                 goFlash2.transform.position += Vector3.up * 1.2f;
                 Destroy(goFlash2, 2f);
@@ -199,7 +199,7 @@ public class Objects : MonoBehaviour
                     _iManager.score = _iManager.score * 2;
                 }
 
-                GameObject goFlash2 = Instantiate(flashObject2) as GameObject; // создаем экзампляр префаба
+                GameObject goFlash2 = Instantiate(flashObject2); // создаем экзампляр префаба
                 goFlash2.transform.position = this.transform.position;
                 goFlash2.transform.position += Vector3.up * 1.2f;
                 Destroy(goFlash2, 2f);

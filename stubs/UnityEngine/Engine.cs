@@ -10,14 +10,14 @@ namespace UnityEngine
     {
         public string name;
 
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = (GameObject)original;
+            GameObject source = original as GameObject;
             GameObject copy = new GameObject(source.name + "(Clone)");
             copy.tag = source.tag;
             copy.transform.position = source.transform.position;
             copy.transform.localScale = source.transform.localScale;
-            return copy;
+            return copy as T;
         }
 
         public static void Destroy(Object obj)
