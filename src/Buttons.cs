@@ -67,10 +67,10 @@ public class Buttons : MonoBehaviour
         int w = 0;
         // lerp goes 0, 0.25 and 0.5; at 0.5 it resets until w reaches 15, then climbs to 1.5. 0.25
         // is exact in binary, so the == test holds.
-        for (float lerp = 0f; lerp < 1.6f; lerp += 5f / 20)
+        for (float lerp = 0f; lerp < 1.6f; lerp += 0.25f)
         {
             obj.GetComponent<SpriteRenderer>().color = new Color(0.5f + lerp, 0.5f + lerp, 0.5f + lerp, 1f);
-            if (lerp == 5f / 10)
+            if (lerp == 0.5f)
             {
                 w++;
                 if(w< 15)
